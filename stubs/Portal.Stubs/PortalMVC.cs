@@ -1,0 +1,21 @@
+// Stand-in for the portal's MVC base, which is not available here.
+using GALREVAN.Framework.MvcModules;
+using System;
+
+namespace GALREVAN.PortalMVC.Controller
+{
+    public abstract class BaseMvcController : Microsoft.AspNetCore.Mvc.Controller
+    {
+        private readonly TenantSettings _tenantSettings;
+
+        protected BaseMvcController(TenantSettings tenantSettings)
+        {
+            _tenantSettings = tenantSettings;
+        }
+
+        protected Guid GetApplicationId()
+        {
+            return _tenantSettings.ApplicationId;
+        }
+    }
+}
