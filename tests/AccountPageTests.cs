@@ -1,6 +1,7 @@
 using Microsoft.AspNetCore.Mvc.Testing;
 using System.Net;
 using System.Net.Http;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -10,6 +11,8 @@ namespace GALREVAN.PortalModules.UserAccountInformation.Tests
     public class AccountPageTests : IClassFixture<WebApplicationFactory<Program>>
     {
         private const string AnId = "11111111-1111-1111-1111-111111111111";
+        private const string BinhId = "22222222-2222-2222-2222-222222222222";
+        private static readonly byte[] Avatar = { 137, 80, 78, 71, 13, 10, 26, 10 };
         private readonly WebApplicationFactory<Program> _factory;
 
         public AccountPageTests(WebApplicationFactory<Program> factory)
@@ -27,6 +30,21 @@ namespace GALREVAN.PortalModules.UserAccountInformation.Tests
         private static async Task<string> GetPage(HttpClient client, string query = "")
         {
             return WebUtility.HtmlDecode(await client.GetStringAsync("/tai-khoan" + query));
+        }
+
+        private static async Task<string> PostAccount(HttpClient client, string fileName, params string[] fields)
+        {
+            var form = new MultipartFormDataContent();
+            for (var i = 0; i < fields.Length; i += 2)
+            {
+                form.Add(new StringContent(fields[i + 1]), fields[i]);
+            }
+            if (fileName != null)
+            {
+                form.Add(new ByteArrayContent(Avatar), "AvatarFile", fileName);
+            }
+            var response = await client.PostAsync("/account", form);
+            return WebUtility.HtmlDecode(await response.Content.ReadAsStringAsync());
         }
 
         [Fact]
@@ -48,6 +66,39 @@ namespace GALREVAN.PortalModules.UserAccountInformation.Tests
             Assert.Contains("Vui lòng đăng nhập", page);
             Assert.DoesNotContain("<form", page);
             Assert.DoesNotContain("<li>", page);
+        }
+
+        [Fact]
+        public async Task UpdateStoresTheValuesAndTheUploadedAvatar()
+        {
+            var cuongId = "33333333-3333-3333-3333-333333333333";
+            var client = await SignIn(cuongId);
+
+            var page = await PostAccount(client, "new.png", "UserId", cuongId, "UserName", "cuong", "Name", "Lê Cường",
+                "Email", "cuong@example.vn", "PhoneNumber", "0912345678", "Birthdate", "02/03/1995", "Gender", "2", "Address", "Cần Thơ");
+
+            Assert.Contains("name=\"Name\" value=\"Lê Cường\"", page);
+            Assert.Contains("value=\"cuong@example.vn\"", page);
+            Assert.Contains("value=\"0912345678\"", page);
+            Assert.Contains("name=\"Birthdate\" value=\"02/03/1995\"", page);
+            Assert.Contains("value=\"2\" selected", page);
+            Assert.Contains("value=\"Cần Thơ\"", page);
+            var avatarUrl = Regex.Match(page, "<img src=\"(/uploads/[^\"]+\\.png)\"").Groups[1].Value;
+            Assert.Equal(Avatar, await client.GetByteArrayAsync(avatarUrl));
+        }
+
+        [Fact]
+        public async Task FailedUpdateReturnsToTheAccountPageWithItsMessage()
+        {
+            var client = await SignIn(BinhId);
+
+            var page = await PostAccount(client, "notes.txt", "UserId", BinhId, "Name", "Tên mới");
+            Assert.Contains("Lỗi không xác định", page);
+            Assert.Contains("name=\"Name\" value=\"Trần Thị Bình\"", page);
+
+            page = await PostAccount(client, null, "UserId", "99999999-9999-9999-9999-999999999999", "Name", "Tên mới");
+            Assert.Contains("Cập nhật thông tin thất bại", page);
+            Assert.Contains("name=\"Name\" value=\"Trần Thị Bình\"", page);
         }
     }
 }

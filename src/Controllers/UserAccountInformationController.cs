@@ -110,14 +110,14 @@ namespace GALREVAN.PortalModules.UserAccountInformation.Controllers
                 }
                 else
                 {
-                    var redirectUrl = $"/{userAccountInformationViewModel}?returnUrl={returnUrl}&error={HttpUtility.UrlEncode("Cập nhật thông tin thất bại")}";
+                    var redirectUrl = $"{Url.Content(accountpath)}?returnUrl={returnUrl}&error={HttpUtility.UrlEncode("Cập nhật thông tin thất bại")}";
                     return LocalRedirect(redirectUrl);
                 }
             }
             catch (Exception ex)
             {
                 _logger.LogError("", ex);
-                var redirectUrl = $"/{userAccountInformationViewModel}?returnUrl={returnUrl}&error={HttpUtility.UrlEncode("Lỗi không xác định")}";
+                var redirectUrl = $"{Url.Content(accountpath)}?returnUrl={returnUrl}&error={HttpUtility.UrlEncode("Lỗi không xác định")}";
                 return LocalRedirect(redirectUrl);
             }
         }
