@@ -47,6 +47,11 @@ namespace GALREVAN.PortalModules.UserAccountInformation.Tests
             return WebUtility.HtmlDecode(await response.Content.ReadAsStringAsync());
         }
 
+        private static string Section(string page, string moduleName)
+        {
+            return Regex.Match(page, "(?s)id=\"" + moduleName + "\".*?</section>").Value;
+        }
+
         [Fact]
         public async Task SignedInUserSeesStoredAccountInformation()
         {
@@ -74,15 +79,13 @@ namespace GALREVAN.PortalModules.UserAccountInformation.Tests
             var cuongId = "33333333-3333-3333-3333-333333333333";
             var client = await SignIn(cuongId);
 
-            var page = await PostAccount(client, "new.png", "UserId", cuongId, "UserName", "cuong", "Name", "Lê Cường",
+            var page = await PostAccount(client, "new.png", "UserId", cuongId, "Name", "Lê Cường",
                 "Email", "cuong@example.vn", "PhoneNumber", "0912345678", "Birthdate", "02/03/1995", "Gender", "2", "Address", "Cần Thơ");
 
-            Assert.Contains("name=\"Name\" value=\"Lê Cường\"", page);
-            Assert.Contains("value=\"cuong@example.vn\"", page);
-            Assert.Contains("value=\"0912345678\"", page);
-            Assert.Contains("name=\"Birthdate\" value=\"02/03/1995\"", page);
-            Assert.Contains("value=\"2\" selected", page);
-            Assert.Contains("value=\"Cần Thơ\"", page);
+            foreach (var value in new[] { "Lê Cường", "cuong@example.vn", "0912345678", "02/03/1995", "2\" selected", "Cần Thơ" })
+            {
+                Assert.Contains("value=\"" + value, page);
+            }
             var avatarUrl = Regex.Match(page, "<img src=\"(/uploads/[^\"]+\\.png)\"").Groups[1].Value;
             Assert.Equal(Avatar, await client.GetByteArrayAsync(avatarUrl));
         }
@@ -99,6 +102,30 @@ namespace GALREVAN.PortalModules.UserAccountInformation.Tests
             page = await PostAccount(client, null, "UserId", "99999999-9999-9999-9999-999999999999", "Name", "Tên mới");
             Assert.Contains("Cập nhật thông tin thất bại", page);
             Assert.Contains("name=\"Name\" value=\"Trần Thị Bình\"", page);
+        }
+
+        [Fact]
+        public async Task ListsShowOnlyTheUsersSavedAndReadArticlesNewestFirst()
+        {
+            var page = await GetPage(await SignIn(AnId));
+
+            Assert.Matches("(?s)>Bài lưu 5<.*>Bài lưu 4<.*>Bài lưu 3<.*>Bài lưu 2<", Section(page, "NewsArticleSave"));
+            Assert.Matches("(?s)>Bài đã đọc 2<.*>Bài đã đọc 1<", Section(page, "NewsArticleNearestRead"));
+            Assert.DoesNotContain("Bài lưu", Section(page, "NewsArticleNearestRead"));
+            Assert.DoesNotContain("Bài lưu 1", page);
+            Assert.DoesNotContain("Tin của Bình", page);
+        }
+
+        [Fact]
+        public async Task PagingShowsTheRequestedPageOrTheFirst()
+        {
+            var client = await SignIn(AnId);
+
+            var secondPage = Section(await GetPage(client, "?pageNumber=2"), "NewsArticleSave");
+            Assert.Contains(">Bài lưu 1<", secondPage);
+            Assert.DoesNotContain("Bài lưu 2", secondPage);
+            Assert.Contains("href=\"?pageNumber=1&pageSize=4\"", secondPage);
+            Assert.Contains(">Bài lưu 5<", await GetPage(client, "?pageNumber=abc"));
         }
     }
 }

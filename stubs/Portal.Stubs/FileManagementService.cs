@@ -1,4 +1,4 @@
-// Stand-in for the portal's file management service, which is not available here: saves uploads under the web root.
+// Stand-in for the portal's file management service (not available here): saves uploads under the web root.
 using GALREVAN.FileManagementService.Common;
 using GALREVAN.Framework.Business;
 using Microsoft.AspNetCore.Hosting;

@@ -1,4 +1,4 @@
-// Stand-in for the portal framework, which is not available here: only the members the module calls.
+// Stand-in for the portal framework (not available here): only what the module calls.
 using Microsoft.AspNetCore.Mvc;
 using System;
 using System.Collections.Generic;
@@ -43,7 +43,6 @@ namespace GALREVAN.Framework.Common
             return $"~/Views/{moduleName}/{fileName}";
         }
 
-        // Copies the source's non-null property values onto the destination properties of the same name.
         public static TDestination AutoMap<TSource, TDestination>(this TSource source, TDestination destination = null)
             where TDestination : class, new()
         {

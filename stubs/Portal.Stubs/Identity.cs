@@ -1,4 +1,4 @@
-// Stand-in for the portal's identity service, which is not available here: users and the portal setting, from the host's settings.
+// Stand-in for the portal's identity service (not available here): users and portal setting from the host's settings.
 using GALREVAN.Framework.Business;
 using GALREVAN.Identity.DB.Entities;
 using GALREVAN.Identity.Entities.Enums;

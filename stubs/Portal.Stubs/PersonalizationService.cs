@@ -1,4 +1,4 @@
-// Stand-in for the portal's personalization service, which is not available here: articles from the host's settings.
+// Stand-in for the portal's personalization service (not available here): articles from the host's settings.
 using GALREVAN.Framework.Common;
 using GALREVAN.PersonalizationService.Entities;
 using GALREVAN.PersonalizationService.Models.MyFavorite;

@@ -1,4 +1,4 @@
-// Stand-in for the portal's MVC base, which is not available here.
+// Stand-in for the portal's MVC base (not available here).
 using GALREVAN.Framework.MvcModules;
 using System;
 

@@ -1,4 +1,4 @@
-// Stand-in for the portal's module base, which is not available here: only the members the module calls.
+// Stand-in for the portal's module base (not available here): only what the module calls.
 using GALREVAN.Framework.MvcModules;
 using GALREVAN.Identity.Business;
 using Microsoft.AspNetCore.Mvc;

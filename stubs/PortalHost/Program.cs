@@ -1,5 +1,4 @@
-// Stand-in portal host (the real portal is not available here): loads the module with the stand-in services,
-// signs users in with a plain cookie (GET /login/{userId}) and serves the account page.
+// Stand-in portal host (not available here): loads the module, signs in with a plain cookie, serves the account page.
 using GALREVAN.FileManagementService.Business;
 using GALREVAN.Framework.MvcModules;
 using GALREVAN.Identity.Business;
