@@ -11,7 +11,6 @@ namespace GALREVAN.PortalModules.UserAccountInformation.Tests
     public class AccountPageTests : IClassFixture<WebApplicationFactory<Program>>
     {
         private const string AnId = "11111111-1111-1111-1111-111111111111";
-        private const string BinhId = "22222222-2222-2222-2222-222222222222";
         private static readonly byte[] Avatar = { 137, 80, 78, 71, 13, 10, 26, 10 };
         private readonly WebApplicationFactory<Program> _factory;
 
@@ -57,7 +56,6 @@ namespace GALREVAN.PortalModules.UserAccountInformation.Tests
         {
             var page = await GetPage(await SignIn(AnId));
 
-            Assert.Contains("name=\"UserId\" value=\"" + AnId + "\"", page);
             Assert.Contains("name=\"Name\" value=\"Nguyễn Văn An\"", page);
             Assert.Contains("name=\"Birthdate\" value=\"20/05/1990\"", page);
             Assert.Contains("Nhóm: Biên tập viên", page);
@@ -76,10 +74,9 @@ namespace GALREVAN.PortalModules.UserAccountInformation.Tests
         [Fact]
         public async Task UpdateStoresTheValuesAndTheUploadedAvatar()
         {
-            var cuongId = "33333333-3333-3333-3333-333333333333";
-            var client = await SignIn(cuongId);
+            var client = await SignIn("33333333-3333-3333-3333-333333333333");
 
-            var page = await PostAccount(client, "new.png", "UserId", cuongId, "Name", "Lê Cường",
+            var page = await PostAccount(client, "new.png", "Name", "Lê Cường",
                 "Email", "cuong@example.vn", "PhoneNumber", "0912345678", "Birthdate", "02/03/1995", "Gender", "2", "Address", "Cần Thơ");
 
             foreach (var value in new[] { "Lê Cường", "cuong@example.vn", "0912345678", "02/03/1995", "2\" selected", "Cần Thơ" })
@@ -88,20 +85,23 @@ namespace GALREVAN.PortalModules.UserAccountInformation.Tests
             }
             var avatarUrl = Regex.Match(page, "<img src=\"(/uploads/[^\"]+\\.png)\"").Groups[1].Value;
             Assert.Equal(Avatar, await client.GetByteArrayAsync(avatarUrl));
+            Assert.Contains("name=\"Birthdate\" value=\"\"", await PostAccount(client, null, "Name", "Lê Cường"));
         }
 
         [Fact]
         public async Task FailedUpdateReturnsToTheAccountPageWithItsMessage()
         {
-            var client = await SignIn(BinhId);
+            var client = await SignIn("22222222-2222-2222-2222-222222222222");
 
-            var page = await PostAccount(client, "notes.txt", "UserId", BinhId, "Name", "Tên mới");
-            Assert.Contains("Lỗi không xác định", page);
-            Assert.Contains("name=\"Name\" value=\"Trần Thị Bình\"", page);
+            foreach (var (file, birthdate) in new[] { ("notes.txt", ""), (null, "1995-03-02") })
+            {
+                var page = await PostAccount(client, file, "Name", "Tên mới", "Birthdate", birthdate);
+                Assert.Contains("Lỗi không xác định", page);
+                Assert.Contains("name=\"Name\" value=\"Trần Thị Bình\"", page);
+            }
 
-            page = await PostAccount(client, null, "UserId", "99999999-9999-9999-9999-999999999999", "Name", "Tên mới");
-            Assert.Contains("Cập nhật thông tin thất bại", page);
-            Assert.Contains("name=\"Name\" value=\"Trần Thị Bình\"", page);
+            var response = await _factory.CreateClient().PostAsync("/account", null);
+            Assert.Contains("Cập nhật thông tin thất bại", WebUtility.UrlDecode(response.RequestMessage.RequestUri.Query));
         }
 
         [Fact]

@@ -51,6 +51,7 @@ namespace GALREVAN.PortalModules.UserAccountInformation.Controllers
                 {
                     returnUrl = Url.Content(accountpath);
                 }
+                userAccountInformationViewModel.UserId = GetUserId();
                 RequestUser actor = new RequestUser()
                 {
                     ApplicationId = applicationId,
@@ -79,8 +80,12 @@ namespace GALREVAN.PortalModules.UserAccountInformation.Controllers
                     }
                 }
 
-                DateTime.TryParseExact(userAccountInformationViewModel.Birthdate, "dd/MM/yyyy",
+                var isBirthdate = DateTime.TryParseExact(userAccountInformationViewModel.Birthdate, "dd/MM/yyyy",
                                        CultureInfo.InvariantCulture, DateTimeStyles.None, out var birthdate);
+                if (!isBirthdate && !string.IsNullOrEmpty(userAccountInformationViewModel.Birthdate))
+                {
+                    throw new ArgumentException("InvalidBirthdate");
+                }
 
                 var updatedIdmUser = await _userService.UpdateAsync(applicationId, userAccountInformationViewModel.UserId, new UserUpdateRequestModel()
                 {
@@ -94,7 +99,7 @@ namespace GALREVAN.PortalModules.UserAccountInformation.Controllers
                     {
                         Address = userAccountInformationViewModel.Address,
                         Gender = userAccountInformationViewModel.Gender,
-                        Birthdate = birthdate,
+                        Birthdate = isBirthdate ? birthdate : null,
                     },
                     TypeObj = UserTypeEnum.Tenant,
                     IsActive = true
@@ -116,7 +121,7 @@ namespace GALREVAN.PortalModules.UserAccountInformation.Controllers
             }
             catch (Exception ex)
             {
-                _logger.LogError("", ex);
+                _logger.LogError(ex, "");
                 var redirectUrl = $"{Url.Content(accountpath)}?returnUrl={returnUrl}&error={HttpUtility.UrlEncode("Lỗi không xác định")}";
                 return LocalRedirect(redirectUrl);
             }

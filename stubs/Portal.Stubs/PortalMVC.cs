@@ -1,6 +1,7 @@
 // Stand-in for the portal's MVC base (not available here).
 using GALREVAN.Framework.MvcModules;
 using System;
+using System.Security.Claims;
 
 namespace GALREVAN.PortalMVC.Controller
 {
@@ -16,6 +17,11 @@ namespace GALREVAN.PortalMVC.Controller
         protected Guid GetApplicationId()
         {
             return _tenantSettings.ApplicationId;
+        }
+
+        protected Guid GetUserId()
+        {
+            return Guid.TryParse(User.FindFirstValue(ClaimTypes.NameIdentifier), out var userId) ? userId : Guid.Empty;
         }
     }
 }

@@ -34,12 +34,8 @@ app.UseStaticFiles();
 app.UseAuthentication();
 app.MapControllers();
 app.MapRazorPages();
-app.MapGet("/login/{userId:guid}", async (Guid userId, HttpContext context, IUserService userService, TenantSettings tenantSettings) =>
+app.MapGet("/login/{userId:guid}", async (Guid userId, HttpContext context) =>
 {
-    if (await userService.FindAsync(tenantSettings.ApplicationId, userId) == null)
-    {
-        return Results.NotFound();
-    }
     var identity = new ClaimsIdentity(new[] { new Claim(ClaimTypes.NameIdentifier, userId.ToString()) },
         CookieAuthenticationDefaults.AuthenticationScheme);
     await context.SignInAsync(new ClaimsPrincipal(identity));
