@@ -42,14 +42,14 @@ namespace GALREVAN.PortalModules.UserAccountInformation.Controllers
         public async Task<IActionResult> UpdateAccountInfo(UserAccountInformationViewModel userAccountInformationViewModel, string returnUrl = null)
         {
             Guid applicationId = GetApplicationId();
-            var settingpath = await _portalSettingService.GetPortalSetting(applicationId);
-            var accountpath = settingpath.AccountProfileEditUrl;
+            var portalSetting = await _portalSettingService.GetPortalSetting(applicationId);
+            var accountPath = portalSetting.AccountProfileEditUrl;
 
             try
             {
                 if (string.IsNullOrEmpty(returnUrl))
                 {
-                    returnUrl = Url.Content(accountpath);
+                    returnUrl = Url.Content(accountPath);
                 }
                 userAccountInformationViewModel.UserId = GetUserId();
                 RequestUser actor = new RequestUser()
@@ -115,14 +115,14 @@ namespace GALREVAN.PortalModules.UserAccountInformation.Controllers
                 }
                 else
                 {
-                    var redirectUrl = $"{Url.Content(accountpath)}?returnUrl={returnUrl}&error={HttpUtility.UrlEncode("Cập nhật thông tin thất bại")}";
+                    var redirectUrl = $"{Url.Content(accountPath)}?returnUrl={returnUrl}&error={HttpUtility.UrlEncode("Cập nhật thông tin thất bại")}";
                     return LocalRedirect(redirectUrl);
                 }
             }
             catch (Exception ex)
             {
                 _logger.LogError(ex, "");
-                var redirectUrl = $"{Url.Content(accountpath)}?returnUrl={returnUrl}&error={HttpUtility.UrlEncode("Lỗi không xác định")}";
+                var redirectUrl = $"{Url.Content(accountPath)}?returnUrl={returnUrl}&error={HttpUtility.UrlEncode("Lỗi không xác định")}";
                 return LocalRedirect(redirectUrl);
             }
         }
