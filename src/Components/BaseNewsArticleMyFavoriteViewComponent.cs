@@ -73,7 +73,7 @@ namespace GALREVAN.PortalModules.UserAccountInformation.Components
         public override async Task<IViewComponentResult> InvokeAsync(string moduleViewModel)
         {
             var baseModel = await Process(moduleViewModel);
-            var viewModel = baseModel.AutoMap<ModuleViewModel, Models.ArticleMyFavoriteViewModel>();
+            var viewModel = baseModel.AutoMap<ModuleViewModel, ArticleMyFavoriteViewModel>();
 
             viewModel = await GetViewModel(viewModel);
             var viewPath = this.GetViewPath(viewModel, ModuleName, $"{ModuleName}.cshtml");

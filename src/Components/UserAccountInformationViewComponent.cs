@@ -30,7 +30,7 @@ namespace GALREVAN.PortalModules.UserAccountInformation.Components
             var returnUrl = this.HttpContext.Request.Query["returnUrl"];
 
             var baseViewModel = await Process(moduleViewModel);
-            var viewPath = this.GetViewPath(baseViewModel, "UserAccountInformation", $"UserAccountInformation.cshtml");
+            var viewPath = this.GetViewPath(baseViewModel, "UserAccountInformation", "UserAccountInformation.cshtml");
 
             var userId = GetUserId();
             var applicationId = GetApplicationId();
